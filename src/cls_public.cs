@@ -1,5 +1,12 @@
 using UnityEngine;
 
+public enum StateGame{
+	GameOver,
+	NextLevel,
+	Pause,
+	Play
+}
+
 /// <summary>
 /// Shared scene names, leaderboard URLs, score tables and Android activity calls.
 /// </summary>
@@ -15,13 +22,6 @@ public class cls_public : MonoBehaviour {
 	string _top_one = "medal_one";
 	string _top_two = "medal_two";
 	string _top_three = "medal_three";
-	
-	public enum StateGame{
-		GameOver,
-		NextLevel,
-		Pause,
-		Play
-	}
 	
 	/// <summary>
 	/// These scene names must match the names in the build settings, or LoadLevel fails.
