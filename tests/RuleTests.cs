@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -19,5 +20,18 @@ public class RuleTests
         var hard = new DefaultValue(1);
         Assert.Equal((4100, 3, 8000, 9000), (medium.score, medium.level, medium.target, medium.highscore));
         Assert.Equal((2500, 3, 3600, 7000), (hard.score, hard.level, hard.target, hard.highscore));
+    }
+
+    [Fact]
+    public void ShowTextDrawsTheLeadingDigitsAndClearsUnusedSlots()
+    {
+        var digits = Enumerable.Range(0, 10).Select(i => new Sprite { name = i.ToString() }).ToArray();
+        var slots = Enumerable.Range(0, 4).Select(i => new GameObject("slot" + i)).ToArray();
+        foreach (var slot in slots) slot.AddComponent<SpriteRenderer>();
+        string Drawn() => string.Concat(slots.Select(s => s.GetComponent<SpriteRenderer>().sprite?.name ?? "_"));
+        ShowText.SetScore(57, slots, digits);
+        Assert.Equal("57__", Drawn());
+        ShowText.SetScore(123456, slots, digits);
+        Assert.Equal("1234", Drawn());
     }
 }
