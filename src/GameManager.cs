@@ -294,8 +294,10 @@ public class GameManager : MonoBehaviour
 	/// <param name="z">Z coordinate.</param>
 	bool CheckSpace (int x, int y, int z)
 	{
-		// True when the emptied rows in a column are not one contiguous run. For y_min 2, y_max 4
-		// and count 3, 2+4 equals 3-1 is false, so the run counts as contiguous.
+		// False only for one contiguous run that starts at row 0 (y_min + y_max equals count - 1
+		// only then), which SortGrid shifts down by count rows. Any other column is true and takes
+		// SwapColumn, which lifts its lowest emptied tile to the top once per pass. For y_min 2,
+		// y_max 4 and count 3, 2+4 is not 3-1, so it is true.
 		return x + y != z - 1;
 	}
 
@@ -309,8 +311,8 @@ public class GameManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Collapses each touched column downward, from yMin up to the top. Afterwards, if the bottom
-	/// row is full, no column has emptied and sideways packing is skipped.
+	/// Collapses each touched column downward, from yMin up to the top, then packs the columns and
+	/// checks for the end of the round.
 	/// </summary>
 	void SortGrid (int xMin, int xMax, int yMin)
 	{
@@ -335,12 +337,6 @@ public class GameManager : MonoBehaviour
 					}
 				}
 			}
-		}
-		IEnumerable<cls_fruit_item> yList = DictItemEnable.Values.Where (x => x.point.y == 0);
-		int CheckPointRow = yList.Where (x => !x.cell.IsEmpty).Count ();
-		if (CheckPointRow == Data.tileWidth) {
-			_isDoing = false;
-			return;
 		}
 		SortRow ();
 	}
@@ -375,27 +371,13 @@ public class GameManager : MonoBehaviour
 		} else {
 			var ItemNotEnpty = DictItemEnable.Values.Where (x => !x.cell.IsEmpty);
 			var list_item = ItemNotEnpty.ToDictionary (x => x.point, x => x);
-			var x_type_list_item = ItemNotEnpty.GroupBy (x => x.cell.cellType);
 			bool _checkEndGame = true;
 			int Count_LeftItems = ItemNotEnpty.Count ();
 			if (ItemNotEnpty.Count () == 1) {
 				_checkEndGame = true;
 			} else {
-				// Only tiles that follow each other in group order are compared, so a same-type
-				// pair that is adjacent but not next in the list is not seen as a move.
-				foreach (var x in x_type_list_item) {
-					if (x.Count () > 1) {
-						List<Vector2> ss = x.Select (xx => new Vector2 (xx.point.x, xx.point.y)).ToList ();
-						for (int i = 0; i < ss.Count; i++) {
-							if (i + 1 < ss.Count) {
-								if (Vector2.Distance (ss [i], ss [i + 1]) == 1) {
-									_checkEndGame = false;
-									break;
-								}
-							}
-						}
-					}
-				}
+				// Every remaining tile's four neighbours are compared; one same-type pair is a move.
+				_checkEndGame = ItemNotEnpty.All (x => CheckEndGame (x, list_item, Data.tileWidth - 1, Data.tileHeight - 1));
 			}
 			// No move left: the remaining tiles are cleared with effects, and the bonus is based
 			// on how many were left.
@@ -432,8 +414,7 @@ public class GameManager : MonoBehaviour
 				return false;
 			}
 		}
-		// Unlike the other three checks, this one compares against ymax rather than 0.
-		if (a.point.y - 1 >= ymax && list_fruit_item.ContainsKey (new TilePoint (a.point.x, a.point.y - 1))) {
+		if (a.point.y - 1 >= 0 && list_fruit_item.ContainsKey (new TilePoint (a.point.x, a.point.y - 1))) {
 			cls_fruit_item b = list_fruit_item [new TilePoint (a.point.x, a.point.y - 1)];
 			if (b.cell.cellType == a.cell.cellType) {
 				return false;
@@ -509,7 +490,7 @@ public class GameManager : MonoBehaviour
 
 	void ScorePlus (int value, Vector3 pos, Data.TileTypes types)
 	{
-		// Keeps input blocked; only the SortGrid or SortRow exits clear _isDoing.
+		// Keeps input blocked; only the end of SortRow clears _isDoing.
 		_isDoing = true;
 		int _value = value * _power;
 		GameObject go = ManagerPool.Instance.AddPool (_go_score_plus, pos, Pool.ScorePlus);
@@ -546,9 +527,8 @@ public class GameManager : MonoBehaviour
 	void ScoreBonus (int value)
 	{
 		_isDoing = true;
-		// The label shows cls_public._bonus(value), but SetScore is given value times _power, so
-		// the two can differ.
-		int _value = value * _power;
+		// The label shows cls_public._bonus(value), and that is what SetScore credits.
+		int _value = cls_public._bonus (value);
 		GameObject go = ManagerPool.Instance.AddPool (_go_bonus, Vector3.one * 0.3f, Pool.ScorePlus);
 		go.GetComponent<Text> ().text = string.Format ("BONUS\n{0}", cls_public._bonus (value));
 		go.transform.localScale = Vector3.zero;

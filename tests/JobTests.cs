@@ -37,6 +37,21 @@ public class JobTests
         PlayerPrefs.SetInt(mucdo == 0 ? Global._pp_high_score_medium : Global._pp_high_score_hard, best);
     }
 
+    internal static cls_fruit_item At(int x, int y) => GameManager.Instance.DictItemEnable[new TilePoint(x, y)];
+
+    internal static int Checker(int x, int y) => 1 + (x + y) % 2;
+
+    /// <summary>Deals a medium board, then sets each cell's kind.</summary>
+    internal static void Deal(Func<int, int, int> kind)
+    {
+        Run("click btn_medium", "wait 6");
+        for (int x = 0; x < Data.tileWidth; x++)
+            for (int y = 0; y < Data.tileHeight; y++) At(x, y).cell.cellType = (Data.TileTypes)kind(x, y);
+    }
+
+    static (string, int, int, int) Saved() => (Scene, PlayerPrefs.GetInt(Global._pf_score0),
+        PlayerPrefs.GetInt(Global._pf_current_level0), PlayerPrefs.GetInt(Global._pp_high_score_medium));
+
     [Fact]
     public void MainMenuStoresTheDifficultyAndSeedsLevelOneOnTheFirstPickOnly()
     {
@@ -71,6 +86,48 @@ public class JobTests
         var board = Player.Board().Replace("\n", "");
         Assert.Equal((130, kinds), (board.Length, string.Concat(board.Distinct().OrderBy(c => c))));
         Assert.Equal(130 + 65, GameManager.Instance.grid.transform.childCount);
+    }
+
+    [Fact]
+    public void PopClearsAGroupAndCreditsSizeTimesSizeTimesPowerWhenThePopupsLand()
+    {
+        Save(0, 2980, 1, 0);
+        Deal((x, y) => (x, y) is (0, 0) or (1, 0) or (0, 1) ? 3 : (x, y) is (8, 8) or (9, 8) ? 4 : Checker(x, y));
+        var board = Player.Board();
+        Run("tap 5 5", "wait 1");
+        Assert.Equal(board, Player.Board());
+        Assert.Contains("score 002980\n", Run("tap 0 0", "tap 8 8", "wait 1", "show"));
+        Assert.Contains("txt_target: 3000 (black)\n", Run("wait 2", "show"));
+        Assert.Contains("score 003025\n", Run("show"));
+        Assert.Equal((3, 0, 2), (Player.Board().Count(c => c == '.'), Player.Board().Count(c => c == '3'), Player.Board().Count(c => c == '4')));
+    }
+
+    [Fact]
+    public void RoundGoesOnWhileTwoAlikeTouchThoughNotNextInOrder()
+    {
+        Deal((x, y) => y == 12 && x < 2 ? 3 : (x, y) is (3, 5) or (7, 5) or (3, 6) ? 4 : Checker(x, y));
+        Run("tap 0 12", "wait 4");
+        Assert.Equal(("gameplay", 3), (Scene, Player.Board().Count(c => c == '4')));
+    }
+
+    [Fact]
+    public void RoundEndsWhenNoTwoAlikeTouchThoughTheBottomRowIsFullAndSavesAGameOver()
+    {
+        Save(0, 0, 1, 1000);
+        Deal((x, y) => y == 12 && x < 2 ? 3 : Checker(x, y));
+        Assert.Contains("bonus(Clone): BONUS 0\n", Run("tap 0 12", "wait 2", "show"));
+        Assert.DoesNotMatch("[1-9]", Player.Board());
+        Run("wait 3");
+        Assert.Equal(("gameover", 20, 1, 1000), Saved());
+    }
+
+    [Fact]
+    public void EmptiedBoardCreditsTheBonusItShowsAndLevelsUp()
+    {
+        Deal((x, y) => 1);
+        Assert.Contains("bonus(Clone): BONUS 2000\n", Run("tap 0 0", "wait 6", "show"));
+        Run("wait 2");
+        Assert.Equal(("levelup", 130 * 130 * 5 + 2000, 2, 130 * 130 * 5 + 2000), Saved());
     }
 
     [Fact]
@@ -157,5 +214,27 @@ public class JobTests
         Save(1, 4321, 3, 0);
         Open("yourscore");
         Assert.Contains("txt_stage: 3\ntxt_target: 3600 (black)\nscore 004321\n", Run("show"));
+    }
+
+    [Fact]
+    public void GroupWhoseLowestTileSitsAboveAnotherColumnsClearedTilesFallsIntoPlace()
+    {
+        Deal((x, y) => (x, y) is (2, 0) or (2, 1) or (3, 1) or (3, 2) or (3, 3) ? 5 : Checker(x, y));
+        var (a, b, c, d) = (At(2, 2), At(2, 12), At(3, 0), At(3, 4));
+        Run("tap 2 0", "wait 1.5");
+        Assert.Equal((a, b, c, d), (At(2, 0), At(2, 10), At(3, 0), At(3, 1)));
+        var rows = Player.Board().Split('\n');
+        Assert.Equal(("..", "..", "1."), (rows[0][2..4], rows[1][2..4], rows[2][2..4]));
+    }
+
+    [Fact]
+    public void EmptiedColumnsCloseToTheLeft()
+    {
+        Deal((x, y) => x == 0 ? 5 : (x, y) is (5, 12) or (6, 12) ? 4 : Checker(x, y));
+        var (a, b) = (At(1, 4), At(9, 0));
+        Assert.Contains("super(Clone): Super\n", Run("tap 0 0", "show"));
+        Run("wait 2");
+        Assert.Equal((a, b), (At(0, 4), At(8, 0)));
+        Assert.All(Enumerable.Range(0, 13), y => Assert.True(At(9, y).cell.IsEmpty));
     }
 }

@@ -359,8 +359,6 @@ namespace UnityEngine
             this.x = x;
             this.y = y;
         }
-
-        public static float Distance(Vector2 a, Vector2 b) => (float)Math.Sqrt((a.x - b.x) * (a.x - b.x) + (a.y - b.y) * (a.y - b.y));
     }
 
     /// <summary>Rotations are ignored here: nothing is drawn.</summary>
