@@ -1,7 +1,11 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Http;
+using System.Net.Sockets;
 using System.Text.RegularExpressions;
+using System.Threading.Tasks;
 using UnityEngine;
 using Xunit;
 
@@ -187,6 +191,31 @@ public class JobTests
         Open("gameover");
         Run("click btn_clear");
         Assert.Equal(("main", false), (Scene, PlayerPrefs.HasKey(Global._pf_score0)));
+    }
+
+    [Fact]
+    public void SaveOnGameOverPostsTheBestScoreThenOpensHighscoreEvenWhenTheRequestFails()
+    {
+        var listener = new TcpListener(IPAddress.Loopback, 0);
+        listener.Start();
+        HttpClient.DefaultProxy = new WebProxy("http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port);
+        var request = Task.Run(() =>
+        {
+            using var client = listener.AcceptTcpClient();
+            var line = new StreamReader(client.GetStream()).ReadLine();
+            client.GetStream().Write("HTTP/1.1 200 OK\r\nContent-Length: 0\r\n\r\n"u8);
+            return line;
+        });
+        Save(0, 1200, 2, 5000);
+        Open("gameover");
+        Run("click btn_save", "wait 3");
+        Assert.True(request.Wait(5000));
+        Assert.Matches(@"^GET http://highscores\.example:8089/sc/score\.jsp\?score=5000&name=Player&.*&game_id=YOUR_GAME_ID ", request.Result);
+        Assert.Equal("highscore", Scene);
+        listener.Stop();
+        Open("gameover");
+        Run("click btn_save", "wait 3");
+        Assert.Equal("highscore", Scene);
     }
 
     [Fact]
