@@ -263,7 +263,7 @@ namespace UnityEngine
         }
     }
 
-    public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
+    public enum SendMessageOptions { DontRequireReceiver }
 
     public class Component : Object
     {
@@ -574,8 +574,6 @@ namespace UnityEngine
             }
             catch (Exception) { }
         }
-
-        public bool isDone => task.IsCompleted;
 
         /// <summary>Gives the request up to one frame's time; true when it is done.</summary>
         internal bool Wait(float seconds) => task.Wait(TimeSpan.FromSeconds(seconds));

@@ -5,7 +5,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-public enum LeanTweenType { linear, easeInBack }
+public enum LeanTweenType { easeInBack }
 
 public class LTDescr
 {
