@@ -303,7 +303,7 @@ namespace UnityEngine
             }
         }
 
-        public Vector3 lossyScale => parent == null ? localScale : Vector3.Scale(parent.lossyScale, localScale);
+        internal Vector3 lossyScale => parent == null ? localScale : Vector3.Scale(parent.lossyScale, localScale);
 
         public Vector3 position
         {
@@ -505,7 +505,7 @@ namespace UnityEngine
     {
         const float width = 600, height = 1000;
         public float aspect = width / height;
-        public float orthographicSize = 5;
+        const float orthographicSize = 5;
 
         public static Camera main => GameObject.FindWithTag("MainCamera")?.GetComponent<Camera>();
 
