@@ -3,7 +3,7 @@ using UnityEngine.UI;
 
 public class cls_gameover_ctrl : MonoBehaviour
 {
-    private Text txt_bestscore, txt_level, txt_score;
+    public Text txt_bestscore, txt_level, txt_score;
 
     public void Start()
     {

@@ -20,9 +20,10 @@ public class cls_last_scene : MonoBehaviour {
 		}
 	}
 	void Update () {
-		// GetKey fires every frame while held. The check flag limits the exit dialog request to
-		// once a second on main. Other scenes go to yourscore, and yourscore goes to main.
-		if (Input.GetKey (KeyCode.Escape)) {
+		// GetKeyDown fires once a press, so a held key moves one scene. The check flag limits the
+		// exit dialog request to once a second on main. Other scenes go to yourscore, and
+		// yourscore goes to main.
+		if (Input.GetKeyDown (KeyCode.Escape)) {
 			// Trang main
 			if (!Application.loadedLevelName.Equals (cls_public._sc_main)){
 

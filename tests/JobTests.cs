@@ -191,6 +191,12 @@ public class JobTests
         Open("gameover");
         Run("click btn_clear");
         Assert.Equal(("main", false), (Scene, PlayerPrefs.HasKey(Global._pf_score0)));
+        Save(0, 1200, 2, 5000);
+        var twin = new GameObject("twin").AddComponent<cls_gameover_ctrl>();
+        UnityEngine.UI.Text Label() => new GameObject("label").AddComponent<UnityEngine.UI.Text>();
+        (twin.txt_bestscore, twin.txt_level, twin.txt_score) = (Label(), Label(), Label());
+        twin.Start();
+        Assert.Equal(("5000", "0", "1200"), (twin.txt_bestscore.text, twin.txt_level.text, twin.txt_score.text));
     }
 
     [Fact]

@@ -433,8 +433,6 @@ namespace UnityEngine
 
         public static Vector3 mousePosition { get; internal set; }
 
-        public static bool GetKey(KeyCode k) => key == k;
-
         public static bool GetKeyDown(KeyCode k) => key == k;
 
         public static bool GetMouseButtonDown(int button) => mouse && button == 0;
