@@ -34,10 +34,11 @@ public class ControlGUI : MonoBehaviour
     public void SetScore(int value = 0)
     {
         score += value;
-        // Zeros pad the score to the number of digit images, and only the leftmost digits are
-        // kept. With 4 images, 57 shows "0057" and 12345 shows "1234".
-        var str_score = score.ToString().PadLeft(img_scores.Length, '0')
-            .Substring(0, img_scores.Length).ToCharArray();
+        // Zeros pad the score to the number of digit images; a longer score shows all nines, as
+        // cls_score_ctrl clamps it. With 4 images, 57 shows "0057" and 12345 shows "9999".
+        var str_score = score.ToString().PadLeft(img_scores.Length, '0').ToCharArray();
+        if (str_score.Length > img_scores.Length)
+            str_score = new string('9', img_scores.Length).ToCharArray();
         for (var i = 0; i < img_scores.Length; i++)
         {
             // Sprites are indexed by digit, so they must cover 0 to 9.

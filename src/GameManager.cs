@@ -470,12 +470,13 @@ public class GameManager : MonoBehaviour
 
 	void SetupAudioSource (GameObject _item, int _stt)
 	{
-		// Adds a new AudioSource to the manager for each cleared tile, and these are never
-		// removed.
-		_audioSource = gameObject.AddComponent<AudioSource> ();
+		// One AudioSource on the manager, made at the first cleared tile, plays every tile's sound
+		// as a one-shot, so the sounds still overlap.
+		if (!_audioSource)
+			_audioSource = gameObject.AddComponent<AudioSource> ();
 		_audioSource.clip = _sound_items [_stt];
 		_audioSource.playOnAwake = false;
-		_audioSource.Play ();
+		_audioSource.PlayOneShot (_audioSource.clip);
 	}
 
 	void _DefaultPlayerPrefs ()

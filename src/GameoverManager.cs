@@ -47,7 +47,7 @@ public class GameoverManager : MonoBehaviour
             name = email;
         }
 
-        string url = string.Format(Global.url_up, cls.highscore, name, SystemInfo.deviceUniqueIdentifier, email, Global.id);
+        string url = string.Format(Global.url_up, cls.highscore, System.Uri.EscapeDataString(name), SystemInfo.deviceUniqueIdentifier, System.Uri.EscapeDataString(email ?? ""), Global.id);
         StartCoroutine(PostHightScore(url));
     }
 

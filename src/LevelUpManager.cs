@@ -60,8 +60,8 @@ public class LevelUpManager : MonoBehaviour {
 		
 		// Global.url_up must take its placeholders in this order: highscore, name, device id,
 		// email, Global.id.
-		string url_post = string.Format (Global.url_up, cls.highscore,  name, 
-		                                 SystemInfo.deviceUniqueIdentifier, email, Global.id);
+		string url_post = string.Format (Global.url_up, cls.highscore,  System.Uri.EscapeDataString (name), 
+		                                 SystemInfo.deviceUniqueIdentifier, System.Uri.EscapeDataString (email ?? ""), Global.id);
 		StartCoroutine (PostHightScore (url_post));
 	}
 	

@@ -23,7 +23,7 @@ public class RuleTests
     }
 
     [Fact]
-    public void ShowTextDrawsTheLeadingDigitsAndClearsUnusedSlots()
+    public void ShowTextDrawsTheDigitsClearsUnusedSlotsAndFillsWithNinesWhenTooLong()
     {
         var digits = Enumerable.Range(0, 10).Select(i => new Sprite { name = i.ToString() }).ToArray();
         var slots = Enumerable.Range(0, 4).Select(i => new GameObject("slot" + i)).ToArray();
@@ -32,6 +32,6 @@ public class RuleTests
         ShowText.SetScore(57, slots, digits);
         Assert.Equal("57__", Drawn());
         ShowText.SetScore(123456, slots, digits);
-        Assert.Equal("1234", Drawn());
+        Assert.Equal("9999", Drawn());
     }
 }

@@ -480,6 +480,8 @@ namespace UnityEngine
         public bool playOnAwake = true;
 
         public void Play() { }
+
+        public void PlayOneShot(AudioClip clip) { }
     }
 
     public class MeshRenderer : Component
