@@ -66,7 +66,7 @@ public class GameManager : MonoBehaviour
 	/// Sized from Data.tileWidth by Data.tileHeight (10 by 13); the Width and Height fields above
 	/// are not used for indexing.
 	/// </summary>
-	Cell[,] cells = new Cell[10, 13];
+	Cell[,] cells = new Cell[Data.tileWidth, Data.tileHeight];
 	public Vector2 _sizeGrid = new Vector2 (4.2F, 5.3F); //width, height
 	public AudioClip[] _sound_items;
 	AudioSource _audioSource;
@@ -249,9 +249,8 @@ public class GameManager : MonoBehaviour
 		var _newcell = cells [_oldpoint.x, _oldpoint.y];
 		cells [_oldpoint.x, _oldpoint.y] = cells [_newpoint.x, _newpoint.y];
 		cells [_newpoint.x, _newpoint.y] = _newcell;
-		Vector3 _pos_tpm = _oldpos;
 		a.transform.position = _newpos;
-		b.transform.position = _pos_tpm;
+		b.transform.position = _oldpos;
 		DictItemEnable.Remove (_oldpoint);
 		DictItemEnable.Remove (_newpoint);
 		DictItemEnable.Add (a.point, a);
@@ -361,23 +360,23 @@ public class GameManager : MonoBehaviour
 			}
 		}
 		DictItemSelected.Clear ();
-		int Count_IsEnpty = (DictItemEnable.Values.Where (x => x.cell.IsEmpty)).Count ();
+		int Count_IsEmpty = DictItemEnable.Values.Where (x => x.cell.IsEmpty).Count ();
 		// This is the number of non-empty tiles left; zero means the board was cleared and the
 		// bonus is given for zero leftovers.
-		int _score_bonusxx = Data.tileWidth * Data.tileHeight - Count_IsEnpty;
-		if (_score_bonusxx == 0) {
+		int _count_not_empty = Data.tileWidth * Data.tileHeight - Count_IsEmpty;
+		if (_count_not_empty == 0) {
 			ScoreBonus (0);
 			print ("next level");
 		} else {
-			var ItemNotEnpty = DictItemEnable.Values.Where (x => !x.cell.IsEmpty);
-			var list_item = ItemNotEnpty.ToDictionary (x => x.point, x => x);
+			var ItemNotEmpty = DictItemEnable.Values.Where (x => !x.cell.IsEmpty);
+			var list_item = ItemNotEmpty.ToDictionary (x => x.point, x => x);
 			bool _checkEndGame = true;
-			int Count_LeftItems = ItemNotEnpty.Count ();
-			if (ItemNotEnpty.Count () == 1) {
+			int Count_LeftItems = ItemNotEmpty.Count ();
+			if (Count_LeftItems == 1) {
 				_checkEndGame = true;
 			} else {
 				// Every remaining tile's four neighbours are compared; one same-type pair is a move.
-				_checkEndGame = ItemNotEnpty.All (x => CheckEndGame (x, list_item, Data.tileWidth - 1, Data.tileHeight - 1));
+				_checkEndGame = ItemNotEmpty.All (x => CheckEndGame (x, list_item, Data.tileWidth - 1, Data.tileHeight - 1));
 			}
 			// No move left: the remaining tiles are cleared with effects, and the bonus is based
 			// on how many were left.
@@ -468,13 +467,13 @@ public class GameManager : MonoBehaviour
 	#endregion
 	#region [====extends====]
 
-	void SetupAudioSource (GameObject _item, int _stt)
+	void SetupAudioSource (GameObject _item, int _sound_index)
 	{
 		// One AudioSource on the manager, made at the first cleared tile, plays every tile's sound
 		// as a one-shot, so the sounds still overlap.
 		if (!_audioSource)
 			_audioSource = gameObject.AddComponent<AudioSource> ();
-		_audioSource.clip = _sound_items [_stt];
+		_audioSource.clip = _sound_items [_sound_index];
 		_audioSource.playOnAwake = false;
 		_audioSource.PlayOneShot (_audioSource.clip);
 	}
