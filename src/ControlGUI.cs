@@ -15,16 +15,16 @@ public class ControlGUI : MonoBehaviour
     public Image[] img_scores;
     public Sprite[] sprites;
 
-    private DefaultValue cls;
+    private DefaultValue progress;
 
     void Awake()
     {
         Instance = this;
         mucdo = PlayerPrefs.GetInt(Global._pf_mucdo);
-        cls = new DefaultValue(mucdo);
-        score = cls.score;
-        level = cls.level;
-        target = cls.target;
+        progress = new DefaultValue(mucdo);
+        score = progress.score;
+        level = progress.level;
+        target = progress.target;
         txt_stage.text = level.ToString();
         txt_target.text = target.ToString();
         // Adding 0 draws the loaded score without changing it.
@@ -59,7 +59,7 @@ public class ControlGUI : MonoBehaviour
         }
         PlayerPrefs.SetInt(mucdo == 0 ? Global._pf_current_level0 : Global._pf_current_level1, level);
         // The comparison uses the best score loaded in Awake, not one saved earlier in this scene.
-        if (score > cls.highscore)
+        if (score > progress.highscore)
         {
             PlayerPrefs.SetInt(mucdo == 0 ? Global._pp_high_score_medium : Global._pp_high_score_hard, score);
         }

@@ -8,7 +8,7 @@ public class GameoverManager : MonoBehaviour
     public Text txt_bestscore, txt_level, txt_score;
     public Image title;
 
-    private DefaultValue cls;
+    private DefaultValue progress;
 
     void Awake()
     {
@@ -25,10 +25,10 @@ public class GameoverManager : MonoBehaviour
             PlayerPrefs.DeleteAll();
             Application.LoadLevel(0);
         });
-        cls = new DefaultValue(PlayerPrefs.GetInt(Global._pf_mucdo));
-        txt_bestscore.text = string.Format("Best Score: {0}", cls.highscore);
-        txt_level.text = string.Format("Level {0}", cls.level);
-        txt_score.text = string.Format("Current Score: {0}", cls.score);
+        progress = new DefaultValue(PlayerPrefs.GetInt(Global._pf_mucdo));
+        txt_bestscore.text = string.Format("Best Score: {0}", progress.highscore);
+        txt_level.text = string.Format("Level {0}", progress.level);
+        txt_score.text = string.Format("Current Score: {0}", progress.score);
         cls_public.ShowAdmodFull();
     }
     public void UpScore()
@@ -47,11 +47,11 @@ public class GameoverManager : MonoBehaviour
             name = email;
         }
 
-        string url = string.Format(Global.url_up, cls.highscore, System.Uri.EscapeDataString(name), SystemInfo.deviceUniqueIdentifier, System.Uri.EscapeDataString(email ?? ""), Global.id);
-        StartCoroutine(PostHightScore(url));
+        string url = string.Format(Global.url_up, progress.highscore, System.Uri.EscapeDataString(name), SystemInfo.deviceUniqueIdentifier, System.Uri.EscapeDataString(email ?? ""), Global.id);
+        StartCoroutine(PostHighScore(url));
     }
 
-    private IEnumerator PostHightScore(string _url)
+    private IEnumerator PostHighScore(string _url)
     {
         WWW hs_get = new WWW(_url);
         yield return hs_get;

@@ -13,7 +13,7 @@ public class LevelUpManager : MonoBehaviour {
 	public Image title;
 
 
-	DefaultValue cls;
+	DefaultValue progress;
 	
 	void Awake()
 	{
@@ -22,7 +22,7 @@ public class LevelUpManager : MonoBehaviour {
 		
 		// The level, score, target and highscore shown here come from DefaultValue, built for the
 		// stored difficulty.
-		cls = new DefaultValue (PlayerPrefs.GetInt (Global._pf_mucdo));
+		progress = new DefaultValue (PlayerPrefs.GetInt (Global._pf_mucdo));
 		
 		btn_main.onClick.AddListener ( () => {
 			Application.LoadLevel (cls_public._sc_main);
@@ -39,9 +39,9 @@ public class LevelUpManager : MonoBehaviour {
 			Application.LoadLevel (cls_public._sc_game_play);
 		} );
 
-		txt_nextlevel.text = string.Format ("Next Level: {0}", cls.level);
-		txt_score.text = string.Format("Score: {0}", cls.score);
-		txt_targetscore.text = string.Format ("Target Score: {0}", cls.target);
+		txt_nextlevel.text = string.Format ("Next Level: {0}", progress.level);
+		txt_score.text = string.Format("Score: {0}", progress.score);
+		txt_targetscore.text = string.Format ("Target Score: {0}", progress.target);
 	}
 
 	public void UpScore()
@@ -60,12 +60,12 @@ public class LevelUpManager : MonoBehaviour {
 		
 		// Global.url_up must take its placeholders in this order: highscore, name, device id,
 		// email, Global.id.
-		string url_post = string.Format (Global.url_up, cls.highscore,  System.Uri.EscapeDataString (name), 
+		string url_post = string.Format (Global.url_up, progress.highscore,  System.Uri.EscapeDataString (name), 
 		                                 SystemInfo.deviceUniqueIdentifier, System.Uri.EscapeDataString (email ?? ""), Global.id);
-		StartCoroutine (PostHightScore (url_post));
+		StartCoroutine (PostHighScore (url_post));
 	}
 	
-	IEnumerator PostHightScore (string _url)
+	IEnumerator PostHighScore (string _url)
 	{
 		// The response is never read; the coroutine only waits for the request to finish.
 		WWW hs_get = new WWW (_url);
