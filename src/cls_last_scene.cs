@@ -6,8 +6,6 @@ public class cls_last_scene : MonoBehaviour {
 	public GameObject _sound;
 	int check;
 	
-	cls_public cls_public = new cls_public ();
-	
 	void Start(){
 		// Volume defaults to 1 on the first run.
 		if (!PlayerPrefs.HasKey (Global._pf_sound)) {

@@ -2,8 +2,6 @@ using UnityEngine;
 
 public class cls_sound_ctrl : MonoBehaviour {
 	
-	cls_public cls_public = new cls_public ();
-	
 	public void Start () {
 		// Keeps the sound object across scene loads; cls_last_scene adds one only when no
 		// "sound_control" tag exists.
